@@ -177,7 +177,7 @@ namespace Lincam
 			}
 			if (!(Math.Abs(AX - BX) > 0.0000000001))
 			{
-				ReXY[0].X = CX;
+				ReXY[0].X = AX;
 			}
 		}
 
