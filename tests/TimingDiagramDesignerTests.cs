@@ -9,11 +9,11 @@ using Xunit;
 
 public class TimingDiagramDesignerTests
 {
-	/// <summary>MS rise of 100 over 0-90°, dwell, MS return over 180-270°, 1 s cycle.</summary>
-	internal static string WriteTd(string name, string rise = "MS", double cycle = 1)
+	/// <summary>A rise of 100 over 0-90°, dwell, MS return over 180-270°, 1 s cycle.</summary>
+	internal static string WriteTd(string name, string rise = "MS", double cycle = 1, int height = 100)
 	{
 		string path = Path.Combine(Path.GetTempPath(), name);
-		File.WriteAllLines(path, new[] { "5", "None,0,0", rise + ",90,100", "None,180,100", "MS,270,0", "None,360,0", cycle.ToString() });
+		File.WriteAllLines(path, new[] { "5", "None,0,0", rise + ",90," + height, "None,180," + height, "MS,270,0", "None,360,0", cycle.ToString() });
 		return path;
 	}
 

@@ -91,6 +91,8 @@ static class Ui
 			{
 				if (!f.Modal || !f.Visible || seen.Contains(f)) continue;
 				seen.Add(f);
+				// The same instance may be shown again, as Form1 does with FormGetPointIndex.
+				f.VisibleChanged += delegate { if (!f.Visible) seen.Remove(f); };
 				if (queue.Count == 0)
 				{
 					unexpected.Add(f.GetType().Name + ": " + f.Text + " " + MessageText(f));

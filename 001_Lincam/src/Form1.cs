@@ -1482,6 +1482,8 @@ namespace Lincam
 			}
 
 			// 計算
+			// Step i solves row i + 1, so it takes the diagram at i + 1 degrees; the last step
+			// rewrites row 0 at 360 degrees.
 			for (i = 0; i < 360; i++)
 			{
 				switch (TypeOMMotion)
@@ -1491,14 +1493,14 @@ namespace Lincam
 						// For a straight motion, FSTD is a distance along the line from the
 						// joint's position at 0 degrees. For a rotary motion it is an angle in
 						// degrees.
-						plusX = FSTD(i) * cs;
-						plusY = FSTD(i) * sn;
+						plusX = FSTD(i + 1) * cs;
+						plusY = FSTD(i + 1) * sn;
 						break;
 
 					// 回転運動
 					case 2:
-						plusX = OMDistance * Math.Cos(Angle + Math.PI * FSTD(i) / 180.0);
-						plusY = OMDistance * Math.Sin(Angle + Math.PI * FSTD(i) / 180.0);
+						plusX = OMDistance * Math.Cos(Angle + Math.PI * FSTD(i + 1) / 180.0);
+						plusY = OMDistance * Math.Sin(Angle + Math.PI * FSTD(i + 1) / 180.0);
 						break;
 
 					default:
