@@ -1225,6 +1225,9 @@ namespace Lincam
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
+			// The form may have been scaled to its font after the last SizeChanged, so the back
+			// buffer is sized again to the picture box as it is now.
+			Form1_SizeChanged(this, EventArgs.Empty);
 			InitializeNew();
 			if (PathDragAndDrop != null)
 			{

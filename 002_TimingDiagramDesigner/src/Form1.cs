@@ -1219,6 +1219,10 @@ namespace TimingDiagramDesigner
 		{
 			int i;
 			
+			// The form may have been scaled to its font after the last SizeChanged, so the back
+			// buffer is sized again to the picture box as it is now.
+			Form1_SizeChanged(this, EventArgs.Empty);
+
 			string Temp;
 			Encoding Code = Encoding.Default;
 
