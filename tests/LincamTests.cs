@@ -236,11 +236,11 @@ public class LincamTests
 		ClassTransImage ti = Ui.Get<ClassTransImage>(f, "TI");
 		Func<Color> joint = () => Ui.Get<Bitmap>(f, "bmp").GetPixel((int)ti.ToX(0), (int)ti.ToY(0));
 		Assert.Equal(Color.Red.ToArgb(), joint().ToArgb());
-		foreach (string item in new[] { "Point", "Link", "OMControl", "Outline", "Centerline", "CamCenter", "Follower", "Persist" })
+		foreach (string item in new[] { "ViewPoint", "ViewLink", "ViewOMControl", "ViewOutline", "ViewCenterline", "ViewCamCenter", "ViewFollower", "Persist" })
 		{
-			MenuItem menu = Ui.Get<MenuItem>(f, item == "Persist" ? "menuItemPersist" : "menuItemView" + item);
+			MenuItem menu = Ui.Get<MenuItem>(f, "menuItem" + item);
 			bool was = menu.Checked;
-			Ui.Click(f, item == "Persist" ? "menuItemPersist_Click" : "menuItemView" + item + "_Click");
+			Ui.Click(f, "menuItem" + item + "_Click");
 			Assert.Equal(!was, menu.Checked);
 		}
 		Assert.Equal(Color.White.ToArgb(), joint().ToArgb());
