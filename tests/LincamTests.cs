@@ -163,7 +163,17 @@ public class LincamTests
 		Assert.False(f.IsDisposed);
 		Ui.Answer(() => Ui.Click(f, "menuItemFileNew_Click"), Ui.Message(texts, DialogResult.No));
 		Assert.Equal(0, Mech(f).PointTotal);
-		Assert.Equal(new[] { "Untitled は更新されています。保存しますか？", "Untitled は更新されています。保存しますか？" }, texts);
+
+		// Yes, then a cancelled Save As or a save that fails, keeps the design open and changed.
+		AddJoint(f, 50, 50);
+		Ui.Answer(() => Ui.Click(f, "menuItemExit_Click"), Ui.Message(texts, DialogResult.Yes), Ui.Press(DialogResult.Cancel));
+		Assert.False(f.IsDisposed);
+		Ui.Set(f, "PathLC", Path.GetTempPath());
+		Ui.Answer(() => Ui.Click(f, "menuItemExit_Click"), Ui.Message(texts, DialogResult.Yes), Ui.Message(texts, DialogResult.OK));
+		Assert.False(f.IsDisposed);
+		Assert.True(Ui.Get<bool>(f, "IsChange"));
+		Assert.Equal(new[] { "Untitled は更新されています。保存しますか？", "Untitled は更新されています。保存しますか？",
+			"Untitled は更新されています。保存しますか？", "Untitled は更新されています。保存しますか？", "保存できません。" }, texts);
 		f.Dispose();
 	}
 
@@ -307,6 +317,12 @@ public class LincamTests
 		AssertAt(Point(f, 0, 4), 50, 50);
 		Assert.Equal(new[] { 0, 1 }, new[] { Mech(f).LinkC[4, 0], Mech(f).LinkC[4, 1] });
 		Assert.Equal(new[] { 2, 3 }, new[] { Mech(f).LinkL[4, 0], Mech(f).LinkL[4, 1] });
+
+		// Two parallel lines do not cross, so no joint is added.
+		List<string> texts = new List<string>();
+		Ui.Answer(() => Ui.Click(f, "menuItemAddPointLL_Click"), Pick(0), Pick(2), Pick(3), Pick(1), Ui.Ok<FormAddPointLL>(d => { }), Ui.Message(texts, DialogResult.OK));
+		Assert.Equal(new[] { "計算できません。\nError : 5" }, texts);
+		Assert.Equal(5, Mech(f).PointTotal);
 		f.Dispose();
 	}
 
@@ -445,7 +461,7 @@ public class LincamTests
 		foreach (int lambda in new[] { 1, -1 })
 		{
 			f = WithJoints(100, 0);
-			Ui.Answer(() => Ui.Click(f, "menuItemCalcMoveOMPoint_Click"), Ui.Ok<FormGetOutMotionTo>(d => { d.TypeMove = 2; d.Angle = 90; d.Lambda = lambda; }));
+			Ui.Answer(() => Ui.Click(f, "menuItemCalcMoveOMPoint_Click"), Ui.Ok<FormGetOutMotionTo>(d => { d.TypeMove = 2; d.Angle = Math.PI / 2; d.Lambda = lambda; }));
 			AssertAt(Point(f, 100, 0), 0, 100);
 			// Half way: 45° the short way round, or 135° the other way.
 			AssertAt(Point(f, 50, 0), lambda * 100 / Math.Sqrt(2), lambda * 100 / Math.Sqrt(2));
@@ -527,6 +543,31 @@ public class LincamTests
 		Assert.Equal(30 + m.Length[1, 2], m.Point[1, 2].X, 9);
 	}
 
+	[Fact]
+	public void ConvergenceTurnsAJointUntilTheSlidingLinksAgree()
+	{
+		// Driven joint 6 holds joint 5 alone, and 5 needs joint 4, so the solver turns 5 about 6
+		// until every placement of 4 agrees. Joint 4 slides on line 0-1 and is held either by a
+		// rigid link to 2 as well, or by a second guide line 2-3.
+		foreach (bool secondLine in new[] { false, true })
+		{
+			ClassMech m = new ClassMech();
+			m.PointTotal = 7;
+			double[] xy = { -100, 50, 100, 50, 0, 0, 60, 100, 30, 50, 0, 90, -50, 110 };
+			for (int i = 0; i < 7; i++) { m.Point[0, i].X = xy[2 * i]; m.Point[0, i].Y = xy[2 * i + 1]; }
+			for (int i = 0; i < 4; i++) m.PointProperty[i].FixConst = true;
+			m.AddLinkL(0, 1, 4);
+			if (secondLine) m.AddLinkL(2, 3, 4); else m.AddLinkC(2, 4);
+			m.AddLinkC(4, 5); m.AddLinkC(5, 6);
+			m.CalcLength(0);
+			Drive(m, 6, -48, 110);
+			Assert.Equal(0, m.IndexError);
+			AssertAt(m.Point[1, 4], 30, 50);
+			Assert.Equal(m.Length[4, 5], m.DistancePP(m.Point[1, 4].X, m.Point[1, 4].Y, m.Point[1, 5].X, m.Point[1, 5].Y), 6);
+			Assert.Equal(m.Length[5, 6], m.DistancePP(m.Point[1, 5].X, m.Point[1, 5].Y, -48, 110), 6);
+		}
+	}
+
 	static void Drive(ClassMech m, int joint, double x, double y)
 	{
 		m.ChangePoints(0, 1);
@@ -571,6 +612,17 @@ public class LincamTests
 		Assert.Equal(new[] { 2, 0 }, new[] { m.LinkL[1, 0], m.LinkL[1, 1] });
 		Assert.Equal(new[] { 1, 0 }, new[] { m.LinkL[2, 0], m.LinkL[2, 1] });
 		Assert.Equal(0, m.PointProperty[0].NumberC);
+
+		// Deleting an end of the guide line takes the whole sliding link away from the slider.
+		m = new ClassMech();
+		m.PointTotal = 4;
+		m.AddLinkL(0, 1, 2);
+		m.AddLinkC(2, 3);
+		m.DelPoint(0, 0);
+		Assert.Equal(new[] { 0, 0 }, new[] { m.PointProperty[1].NumberG, m.PointProperty[1].NumberL });
+		Assert.Equal(new[] { 1, 1, 0 }, new[] { m.PointProperty[2].NumberG, m.PointProperty[2].NumberC, m.PointProperty[2].NumberL });
+		Assert.Equal(0, m.LinkG[2, 0]);
+		Assert.Equal(1, m.PointProperty[0].NumberG);
 	}
 
 	[Theory]

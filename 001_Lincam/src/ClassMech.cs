@@ -35,7 +35,8 @@ namespace Lincam
 		public bool[] CheckFix = new bool[MAX_POINT];
 		/// <summary>
 		/// Codes set by the solvers are 1 for circle-circle, 2 for circle-line, 3 for a zero
-		/// initial residual and 4 for non-convergence. They are never reset here.
+		/// initial residual, 4 for non-convergence and 5 for parallel lines. They are never reset
+		/// here.
 		/// </summary>
 		public int IndexError = 0;
 		/// <summary>
@@ -182,11 +183,16 @@ namespace Lincam
 		}
 
         /// <summary>
-        /// Intersects line AB with line CD. Parallel lines divide by zero and give Infinity or NaN.
+        /// Intersects line AB with line CD. Parallel lines divide by zero, which flags error 5.
         /// </summary>
         public void CalcCrossLL(double AX, double AY, double BX, double BY, double CX, double CY, double DX, double DY)
 		{
 			double Rate = ((DX - CX) * (CY - AY) - (DY - CY) * (CX - AX)) / ((DX - CX) * (BY - AY) - (DY - CY) * (BX - AX));
+			if (double.IsInfinity(Rate) || double.IsNaN(Rate))
+			{
+				IndexError = 5;
+				Console.WriteLine("Error LL");
+			}
 			ReXY[0].X = AX + (BX - AX) * Rate;
 			ReXY[0].Y = AY + (BY - AY) * Rate;
 		}
@@ -374,10 +380,10 @@ namespace Lincam
 							TempPoint[2].Y = ReXY[0].Y;
 							break;
 						case 1:
-							CalcStructCL(ListConst[0], ListConst[1], ListChangable[0], Center, IndexFrom, IndexTo);
+							CalcStructCL(ListChangable[0], ListConst[0], ListConst[1], Center, IndexFrom, IndexTo);
 							TempPoint[0].X = ReXY[0].X;
 							TempPoint[0].Y = ReXY[0].Y;
-							CalcStructCL(ListConst[2], ListConst[3], ListChangable[0], Center, IndexFrom, IndexTo);
+							CalcStructCL(ListChangable[0], ListConst[2], ListConst[3], Center, IndexFrom, IndexTo);
 							TempPoint[1].X = ReXY[0].X;
 							TempPoint[1].Y = ReXY[0].Y;
 							CalcStructLL(ListConst[0], ListConst[1], ListConst[2], ListConst[3], IndexFrom, IndexTo);
@@ -388,10 +394,10 @@ namespace Lincam
 							CalcStructCC(ListChangable[0], ListChangable[1], Center, IndexFrom, IndexTo);
 							TempPoint[0].X = ReXY[0].X;
 							TempPoint[0].Y = ReXY[0].Y;
-							CalcStructCL(ListConst[0], ListConst[1], ListChangable[0], Center, IndexFrom, IndexTo);
+							CalcStructCL(ListChangable[0], ListConst[0], ListConst[1], Center, IndexFrom, IndexTo);
 							TempPoint[1].X = ReXY[0].X;
 							TempPoint[1].Y = ReXY[0].Y;
-							CalcStructCL(ListConst[0], ListConst[1], ListChangable[1], Center, IndexFrom, IndexTo);
+							CalcStructCL(ListChangable[1], ListConst[0], ListConst[1], Center, IndexFrom, IndexTo);
 							TempPoint[2].X = ReXY[0].X;
 							TempPoint[2].Y = ReXY[0].Y;
 							break;
@@ -722,7 +728,24 @@ namespace Lincam
 			Count = PointProperty[Index].NumberL;
 			for (I = 0; I < Count; I++)
 			{
-				DelLinkL(LinkL[Index, 0], LinkL[Index, 1], Index);
+				// The slider's pair is the two line ends, and the first end lists (second end,
+				// slider). A line end's pair is (other end, slider) instead.
+				bool IsSlider = false;
+				for (int J = 0; J < PointProperty[LinkL[Index, 0]].NumberL; J++)
+				{
+					if (LinkL[LinkL[Index, 0], J * 2] == LinkL[Index, 1] && LinkL[LinkL[Index, 0], J * 2 + 1] == Index)
+					{
+						IsSlider = true;
+					}
+				}
+				if (IsSlider)
+				{
+					DelLinkL(LinkL[Index, 0], LinkL[Index, 1], Index);
+				}
+				else
+				{
+					DelLinkL(LinkL[Index, 0], Index, LinkL[Index, 1]);
+				}
 			}
 			PointTotal--;
 			Point[IndexFrom, Index].X = Point[IndexFrom, Index2].X;

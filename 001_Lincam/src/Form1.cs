@@ -871,6 +871,7 @@ namespace Lincam
 			TI.CalcField(AI.MaxX, AI.MaxY, AI.MinX, AI.MinY);
 
 			// The back buffer is recreated to match the new size; Paint copies it as is.
+			if (Form1.bmp != null) Form1.bmp.Dispose();
 			Form1.bmp = new Bitmap(pictureBoxMain.Width, pictureBoxMain.Height);
 
 			CalcOMImage(IndexMotion);
@@ -942,6 +943,13 @@ namespace Lincam
                     g.FillPie(brushOM, TI.ToX(Mech.Point[Index, IndexOM].X) - (float)5.0, TI.ToY(Mech.Point[Index, IndexOM].Y) - (float)5.0, 10, 10, 0, 360);
 				}
 			}
+
+			penLink.Dispose();
+			penOM.Dispose();
+			brushPoint.Dispose();
+			brushFix.Dispose();
+			brushOM.Dispose();
+			g.Dispose();
 		}
 
 		/// <summary>
@@ -1018,14 +1026,19 @@ namespace Lincam
 					}
 					Brush brushNormal = new SolidBrush(Color.FromArgb((int)(255.0 * blue), 0, (int)(255.0 * (1 - blue))));
 					g.FillPie(brushNormal, TI.ToX(Mech.Point[Index, IndexFollower].X) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), TI.ToY(Mech.Point[Index, IndexFollower].Y) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), (float)Math.Abs(FollowerDiameter) * TI.FieldScale, (float)Math.Abs(FollowerDiameter) * TI.FieldScale, 0, 360);
+					brushNormal.Dispose();
 				}
 				else
 				{
 					Brush brushNormal = new SolidBrush(Color.Magenta);
 					g.FillPie(brushNormal, TI.ToX(Mech.Point[Index, IndexFollower].X) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), TI.ToY(Mech.Point[Index, IndexFollower].Y) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), (float)Math.Abs(FollowerDiameter) * TI.FieldScale, (float)Math.Abs(FollowerDiameter) * TI.FieldScale, 0, 360);
+					brushNormal.Dispose();
 				}
 			}
 
+			penOutline.Dispose();
+			penCenterline.Dispose();
+			brushCenter.Dispose();
 			g.Dispose();
 		}
 
@@ -1882,7 +1895,16 @@ namespace Lincam
 							dr = fm2.ShowDialog();
 							if (dr == DialogResult.OK)
 							{
+								Mech.IndexError = 0;
 								Mech.CalcCrossLL(Mech.Point[IndexMotion, P12SP].X, Mech.Point[IndexMotion, P12SP].Y, Mech.Point[IndexMotion, P12ED].X, Mech.Point[IndexMotion, P12ED].Y, Mech.Point[IndexMotion, P34SP].X, Mech.Point[IndexMotion, P34SP].Y, Mech.Point[IndexMotion, P34ED].X, Mech.Point[IndexMotion, P34ED].Y);
+
+								if (Mech.IndexError > 0)
+								{
+									IndexBase = -1;
+                                    MessageBox.Show("計算できません。\nError : " + Mech.IndexError, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+									return;
+								}
+
 								int i = Mech.PointTotal;
 
 								//ジョイント座標を追加
@@ -1958,8 +1980,9 @@ namespace Lincam
 					Mech.AddLinkC(SP, ED);
 
 					Mech.CalcLength(IndexMotion);
+
+					MakeChange();
 				}
-				MakeChange();
 			}
 		}
 
@@ -2399,78 +2422,88 @@ namespace Lincam
 		/// one side must be mirrored on the other. With a computed cam, row 0 is saved, so
 		/// reopening rebuilds from the 0-degree pose.
 		/// </summary>
-		private void SaveData(string SavePath, int Index)
+		private bool SaveData(string SavePath, int Index)
 		{
 			int i, j;
 			
 			System.Text.Encoding enc = System.Text.Encoding.Default;
 
-			System.IO.StreamWriter sw = new System.IO.StreamWriter(SavePath, false, enc);
-
-
-			sw.WriteLine("Lincam files " + Application.ProductVersion);
-			sw.WriteLine(AI.MaxX);
-			sw.WriteLine(AI.MaxY);
-			sw.WriteLine(AI.MinX);
-			sw.WriteLine(AI.MinY);
-			sw.WriteLine(Mech.PointTotal);
-
-			for (i = 0; i < Mech.PointTotal; i++)
+			try
 			{
-				sw.WriteLine(Mech.Point[Index, i].X + "," + Mech.Point[Index, i].Y + "," + Mech.PointProperty[i].NumberG + "," + Mech.PointProperty[i].NumberC + "," + Mech.PointProperty[i].NumberL + "," + Mech.PointProperty[i].FixConst);
-			}
+				using (System.IO.StreamWriter sw = new System.IO.StreamWriter(SavePath, false, enc))
+				{
 
-			for (i = 0; i < Mech.PointTotal; i++)
+
+					sw.WriteLine("Lincam files " + Application.ProductVersion);
+					sw.WriteLine(AI.MaxX);
+					sw.WriteLine(AI.MaxY);
+					sw.WriteLine(AI.MinX);
+					sw.WriteLine(AI.MinY);
+					sw.WriteLine(Mech.PointTotal);
+
+					for (i = 0; i < Mech.PointTotal; i++)
+					{
+						sw.WriteLine(Mech.Point[Index, i].X + "," + Mech.Point[Index, i].Y + "," + Mech.PointProperty[i].NumberG + "," + Mech.PointProperty[i].NumberC + "," + Mech.PointProperty[i].NumberL + "," + Mech.PointProperty[i].FixConst);
+					}
+
+					for (i = 0; i < Mech.PointTotal; i++)
+					{
+						for (j = 0; j < Mech.PointProperty[i].NumberG; j++)
+						{
+							sw.WriteLine("" + Mech.LinkG[i, j]);
+						}
+
+						for (j = 0; j < Mech.PointProperty[i].NumberC; j++)
+						{
+							sw.WriteLine("" + Mech.LinkC[i, j]);
+						}
+
+						for (j = 0; j < Mech.PointProperty[i].NumberL; j++)
+						{
+							sw.WriteLine("" + Mech.LinkL[i, j * 2]);
+							sw.WriteLine("" + Mech.LinkL[i, j * 2 + 1]);
+						}
+					}
+
+					sw.WriteLine(IndexOM);
+					sw.WriteLine(TypeOMMotion);
+					sw.WriteLine(TypeOMControl);
+					sw.WriteLine(OMDirectionX);
+					sw.WriteLine(OMDirectionY);
+					sw.WriteLine(OMCenterX);
+					sw.WriteLine(OMCenterY);
+					// Stores a timing-diagram path that shares the design's folder as a bare file name.
+					// OpenData recombines it against the design's folder, so the pair can be moved
+					// together.
+					if (PathTD != "")
+					{
+						if (System.IO.Path.GetDirectoryName(PathLC) == System.IO.Path.GetDirectoryName(PathTD))
+						{
+							sw.WriteLine(System.IO.Path.GetFileName(PathTD));
+						}
+						else
+						{
+							sw.WriteLine(PathTD);
+						}
+					}
+					else
+					{
+						sw.WriteLine("");
+					}
+					sw.WriteLine(Lambda);
+					sw.WriteLine(FollowerDiameter);
+					sw.WriteLine(IndexFollower);
+					sw.WriteLine(CamCenterX);
+					sw.WriteLine(CamCenterY);
+                sw.WriteLine(IsCam);
+				}
+			}
+			catch
 			{
-				for (j = 0; j < Mech.PointProperty[i].NumberG; j++)
-				{
-					sw.WriteLine("" + Mech.LinkG[i, j]);
-				}
-
-				for (j = 0; j < Mech.PointProperty[i].NumberC; j++)
-				{
-					sw.WriteLine("" + Mech.LinkC[i, j]);
-				}
-
-				for (j = 0; j < Mech.PointProperty[i].NumberL; j++)
-				{
-					sw.WriteLine("" + Mech.LinkL[i, j * 2]);
-					sw.WriteLine("" + Mech.LinkL[i, j * 2 + 1]);
-				}
+                MessageBox.Show("保存できません。", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
-
-			sw.WriteLine(IndexOM);
-			sw.WriteLine(TypeOMMotion);
-			sw.WriteLine(TypeOMControl);
-			sw.WriteLine(OMDirectionX);
-			sw.WriteLine(OMDirectionY);
-			sw.WriteLine(OMCenterX);
-			sw.WriteLine(OMCenterY);
-			// Stores a timing-diagram path that shares the design's folder as a bare file name.
-			// OpenData recombines it against the design's folder, so the pair can be moved
-			// together.
-			if (PathTD != "")
-			{
-				if (System.IO.Path.GetDirectoryName(PathLC) == System.IO.Path.GetDirectoryName(PathTD))
-				{
-					sw.WriteLine(System.IO.Path.GetFileName(PathTD));
-				}
-				else
-				{
-					sw.WriteLine(PathTD);
-				}
-			}
-			else
-			{
-				sw.WriteLine("");
-			}
-			sw.WriteLine(Lambda);
-			sw.WriteLine(FollowerDiameter);
-			sw.WriteLine(IndexFollower);
-			sw.WriteLine(CamCenterX);
-			sw.WriteLine(CamCenterY);
-            sw.WriteLine(IsCam);
-			sw.Close();
+			return true;
 		}
 
 		private void FileOpen(string FileName)
@@ -2619,197 +2652,205 @@ namespace Lincam
 		{
 			int i;
 			System.Text.Encoding enc = System.Text.Encoding.Default;
-			System.IO.StreamWriter sw = new System.IO.StreamWriter(SavePath, false, enc);
-			sw.WriteLine("  0");
-			sw.WriteLine("SECTION");
-			sw.WriteLine("  2");
-			sw.WriteLine("HEADER");
-			sw.WriteLine("  9");
-			sw.WriteLine("$ACADVER");
-			sw.WriteLine("  1");
-			sw.WriteLine("AC1009");
-			sw.WriteLine("  9");
-			sw.WriteLine("$INSBASE");
-			sw.WriteLine(" 10");
-			sw.WriteLine("0");
-			sw.WriteLine(" 20");
-			sw.WriteLine("0");
-			sw.WriteLine(" 30");
-			sw.WriteLine("0");
-			sw.WriteLine("  9");
-			sw.WriteLine("$LTSCALE");
-			sw.WriteLine(" 40");
-			sw.WriteLine("1");
-			sw.WriteLine("  0");
-			sw.WriteLine("ENDSEC");
-			sw.WriteLine("  0");
-			sw.WriteLine("SECTION");
-			sw.WriteLine("  2");
-			sw.WriteLine("TABLES");
-
-			sw.WriteLine("  0");
-			sw.WriteLine("TABLE");
-			sw.WriteLine("  2");
-			sw.WriteLine("LTYPE");
-			sw.WriteLine(" 70");
-			sw.WriteLine("  2");
-			sw.WriteLine("  0");
-			sw.WriteLine("LTYPE");
-			sw.WriteLine("  2");
-			sw.WriteLine("CONTINUOUS");
-			sw.WriteLine(" 70");
-			sw.WriteLine("    64");
-			sw.WriteLine("  3");
-			sw.WriteLine("実線");
-			sw.WriteLine(" 72");
-			sw.WriteLine("    65");
-			sw.WriteLine(" 73");
-			sw.WriteLine("     0");
-			sw.WriteLine(" 40");
-			sw.WriteLine("0.0");
-			sw.WriteLine("  0");
-			sw.WriteLine("LTYPE");
-			sw.WriteLine("  2");
-			sw.WriteLine("CENTER");
-			sw.WriteLine(" 70");
-			sw.WriteLine("    64");
-			sw.WriteLine("  3");
-			sw.WriteLine("----------  --  ----------  --  ");
-			sw.WriteLine(" 72");
-			sw.WriteLine("    65");
-			sw.WriteLine(" 73");
-			sw.WriteLine("     4");
-			sw.WriteLine(" 40");
-			sw.WriteLine("20.0");
-			sw.WriteLine(" 49");
-			sw.WriteLine("12.5");
-			sw.WriteLine(" 49");
-			sw.WriteLine("-2.5");
-			sw.WriteLine(" 49");
-			sw.WriteLine("2.5");
-			sw.WriteLine(" 49");
-			sw.WriteLine("-2.5");
-			sw.WriteLine("  0");
-			sw.WriteLine("ENDTAB");
-
-			sw.WriteLine("  0");
-			sw.WriteLine("TABLE");
-			sw.WriteLine("  2");
-			sw.WriteLine("LAYER");
-			sw.WriteLine(" 70");
-			sw.WriteLine("    3");
-			sw.WriteLine("  0");
-			sw.WriteLine("LAYER");
-			sw.WriteLine("  2");
-			sw.WriteLine("_0-1_");
-			sw.WriteLine(" 70");
-			sw.WriteLine("   64");
-			sw.WriteLine(" 62");
-			sw.WriteLine("    7");
-			sw.WriteLine("  6");
-			sw.WriteLine("CONTINUOUS");
-			sw.WriteLine("  0");
-			sw.WriteLine("LAYER");
-			sw.WriteLine("  2");
-			sw.WriteLine("_0-2_");
-			sw.WriteLine(" 70");
-			sw.WriteLine("   64");
-			sw.WriteLine(" 62");
-			sw.WriteLine("    7");
-			sw.WriteLine("  6");
-			sw.WriteLine("CONTINUOUS");
-			sw.WriteLine("  0");
-			sw.WriteLine("LAYER");
-			sw.WriteLine("  2");
-			sw.WriteLine("_0-3_");
-			sw.WriteLine(" 70");
-			sw.WriteLine("   64");
-			sw.WriteLine(" 62");
-			sw.WriteLine("    7");
-			sw.WriteLine("  6");
-			sw.WriteLine("CENTER");
-			sw.WriteLine("  0");
-			sw.WriteLine("ENDTAB");
-
-			sw.WriteLine("  0");
-			sw.WriteLine("ENDSEC");
-
-			sw.WriteLine("  0");
-			sw.WriteLine("SECTION");
-			sw.WriteLine("  2");
-			sw.WriteLine("ENTITIES");
-
-			for (i = 0; i < 360; i++)
+			try
 			{
-				sw.WriteLine("  0");
-				sw.WriteLine("LINE");
-				sw.WriteLine("  8");
-				sw.WriteLine("_0-1_");
-				sw.WriteLine("  6");
-				sw.WriteLine("CONTINUOUS");
-				sw.WriteLine(" 62");
-				sw.WriteLine("5");
-				sw.WriteLine(" 10");
-				sw.WriteLine(CamOutline[i].X);
-				sw.WriteLine(" 20");
-				sw.WriteLine(CamOutline[i].Y);
-				sw.WriteLine(" 11");
-				sw.WriteLine(CamOutline[(i + 1) % 360].X);
-				sw.WriteLine(" 21");
-				sw.WriteLine(CamOutline[(i + 1) % 360].Y);
-			}
+				using (System.IO.StreamWriter sw = new System.IO.StreamWriter(SavePath, false, enc))
+				{
+					sw.WriteLine("  0");
+					sw.WriteLine("SECTION");
+					sw.WriteLine("  2");
+					sw.WriteLine("HEADER");
+					sw.WriteLine("  9");
+					sw.WriteLine("$ACADVER");
+					sw.WriteLine("  1");
+					sw.WriteLine("AC1009");
+					sw.WriteLine("  9");
+					sw.WriteLine("$INSBASE");
+					sw.WriteLine(" 10");
+					sw.WriteLine("0");
+					sw.WriteLine(" 20");
+					sw.WriteLine("0");
+					sw.WriteLine(" 30");
+					sw.WriteLine("0");
+					sw.WriteLine("  9");
+					sw.WriteLine("$LTSCALE");
+					sw.WriteLine(" 40");
+					sw.WriteLine("1");
+					sw.WriteLine("  0");
+					sw.WriteLine("ENDSEC");
+					sw.WriteLine("  0");
+					sw.WriteLine("SECTION");
+					sw.WriteLine("  2");
+					sw.WriteLine("TABLES");
 
-			for (i = 0; i < 360; i++)
+					sw.WriteLine("  0");
+					sw.WriteLine("TABLE");
+					sw.WriteLine("  2");
+					sw.WriteLine("LTYPE");
+					sw.WriteLine(" 70");
+					sw.WriteLine("  2");
+					sw.WriteLine("  0");
+					sw.WriteLine("LTYPE");
+					sw.WriteLine("  2");
+					sw.WriteLine("CONTINUOUS");
+					sw.WriteLine(" 70");
+					sw.WriteLine("    64");
+					sw.WriteLine("  3");
+					sw.WriteLine("実線");
+					sw.WriteLine(" 72");
+					sw.WriteLine("    65");
+					sw.WriteLine(" 73");
+					sw.WriteLine("     0");
+					sw.WriteLine(" 40");
+					sw.WriteLine("0.0");
+					sw.WriteLine("  0");
+					sw.WriteLine("LTYPE");
+					sw.WriteLine("  2");
+					sw.WriteLine("CENTER");
+					sw.WriteLine(" 70");
+					sw.WriteLine("    64");
+					sw.WriteLine("  3");
+					sw.WriteLine("----------  --  ----------  --  ");
+					sw.WriteLine(" 72");
+					sw.WriteLine("    65");
+					sw.WriteLine(" 73");
+					sw.WriteLine("     4");
+					sw.WriteLine(" 40");
+					sw.WriteLine("20.0");
+					sw.WriteLine(" 49");
+					sw.WriteLine("12.5");
+					sw.WriteLine(" 49");
+					sw.WriteLine("-2.5");
+					sw.WriteLine(" 49");
+					sw.WriteLine("2.5");
+					sw.WriteLine(" 49");
+					sw.WriteLine("-2.5");
+					sw.WriteLine("  0");
+					sw.WriteLine("ENDTAB");
+
+					sw.WriteLine("  0");
+					sw.WriteLine("TABLE");
+					sw.WriteLine("  2");
+					sw.WriteLine("LAYER");
+					sw.WriteLine(" 70");
+					sw.WriteLine("    3");
+					sw.WriteLine("  0");
+					sw.WriteLine("LAYER");
+					sw.WriteLine("  2");
+					sw.WriteLine("_0-1_");
+					sw.WriteLine(" 70");
+					sw.WriteLine("   64");
+					sw.WriteLine(" 62");
+					sw.WriteLine("    7");
+					sw.WriteLine("  6");
+					sw.WriteLine("CONTINUOUS");
+					sw.WriteLine("  0");
+					sw.WriteLine("LAYER");
+					sw.WriteLine("  2");
+					sw.WriteLine("_0-2_");
+					sw.WriteLine(" 70");
+					sw.WriteLine("   64");
+					sw.WriteLine(" 62");
+					sw.WriteLine("    7");
+					sw.WriteLine("  6");
+					sw.WriteLine("CONTINUOUS");
+					sw.WriteLine("  0");
+					sw.WriteLine("LAYER");
+					sw.WriteLine("  2");
+					sw.WriteLine("_0-3_");
+					sw.WriteLine(" 70");
+					sw.WriteLine("   64");
+					sw.WriteLine(" 62");
+					sw.WriteLine("    7");
+					sw.WriteLine("  6");
+					sw.WriteLine("CENTER");
+					sw.WriteLine("  0");
+					sw.WriteLine("ENDTAB");
+
+					sw.WriteLine("  0");
+					sw.WriteLine("ENDSEC");
+
+					sw.WriteLine("  0");
+					sw.WriteLine("SECTION");
+					sw.WriteLine("  2");
+					sw.WriteLine("ENTITIES");
+
+					for (i = 0; i < 360; i++)
+					{
+						sw.WriteLine("  0");
+						sw.WriteLine("LINE");
+						sw.WriteLine("  8");
+						sw.WriteLine("_0-1_");
+						sw.WriteLine("  6");
+						sw.WriteLine("CONTINUOUS");
+						sw.WriteLine(" 62");
+						sw.WriteLine("5");
+						sw.WriteLine(" 10");
+						sw.WriteLine(CamOutline[i].X);
+						sw.WriteLine(" 20");
+						sw.WriteLine(CamOutline[i].Y);
+						sw.WriteLine(" 11");
+						sw.WriteLine(CamOutline[(i + 1) % 360].X);
+						sw.WriteLine(" 21");
+						sw.WriteLine(CamOutline[(i + 1) % 360].Y);
+					}
+
+					for (i = 0; i < 360; i++)
+					{
+						sw.WriteLine("  0");
+						sw.WriteLine("LINE");
+						sw.WriteLine("  8");
+						sw.WriteLine("_0-2_");
+						sw.WriteLine("  6");
+						sw.WriteLine("CONTINUOUS");
+						sw.WriteLine(" 62");
+						sw.WriteLine("7");
+						sw.WriteLine(" 10");
+						sw.WriteLine(CamCenterline[i].X);
+						sw.WriteLine(" 20");
+						sw.WriteLine(CamCenterline[i].Y);
+						sw.WriteLine(" 11");
+						sw.WriteLine(CamCenterline[(i + 1) % 360].X);
+						sw.WriteLine(" 21");
+						sw.WriteLine(CamCenterline[(i + 1) % 360].Y);
+					}
+
+					for (i = 1; i < NumberTD; i++)
+					{
+						sw.WriteLine("  0");
+						sw.WriteLine("LINE");
+						sw.WriteLine("  8");
+						sw.WriteLine("_0-3_");
+						sw.WriteLine("  6");
+						sw.WriteLine("CENTER");
+						sw.WriteLine(" 62");
+						sw.WriteLine("7");
+						sw.WriteLine(" 10");
+						sw.WriteLine("0");
+						sw.WriteLine(" 20");
+						sw.WriteLine("0");
+						sw.WriteLine(" 11");
+						// Node angles are cut to whole degrees and wrapped, so 360 maps to row 0.
+						sw.WriteLine(CamCenterline[(int)TD[i].X % 360].X);
+						sw.WriteLine(" 21");
+						sw.WriteLine(CamCenterline[(int)TD[i].X % 360].Y);
+					}
+
+					sw.WriteLine("  0");
+					sw.WriteLine("ENDSEC");
+					sw.WriteLine("  0");
+					sw.WriteLine("EOF");
+				}
+			}
+			catch
 			{
-				sw.WriteLine("  0");
-				sw.WriteLine("LINE");
-				sw.WriteLine("  8");
-				sw.WriteLine("_0-2_");
-				sw.WriteLine("  6");
-				sw.WriteLine("CONTINUOUS");
-				sw.WriteLine(" 62");
-				sw.WriteLine("7");
-				sw.WriteLine(" 10");
-				sw.WriteLine(CamCenterline[i].X);
-				sw.WriteLine(" 20");
-				sw.WriteLine(CamCenterline[i].Y);
-				sw.WriteLine(" 11");
-				sw.WriteLine(CamCenterline[(i + 1) % 360].X);
-				sw.WriteLine(" 21");
-				sw.WriteLine(CamCenterline[(i + 1) % 360].Y);
+                MessageBox.Show("保存できません。", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-
-			for (i = 1; i < NumberTD; i++)
-			{
-				sw.WriteLine("  0");
-				sw.WriteLine("LINE");
-				sw.WriteLine("  8");
-				sw.WriteLine("_0-3_");
-				sw.WriteLine("  6");
-				sw.WriteLine("CENTER");
-				sw.WriteLine(" 62");
-				sw.WriteLine("7");
-				sw.WriteLine(" 10");
-				sw.WriteLine("0");
-				sw.WriteLine(" 20");
-				sw.WriteLine("0");
-				sw.WriteLine(" 11");
-				// Node angles are cut to whole degrees and wrapped, so 360 maps to row 0.
-				sw.WriteLine(CamCenterline[(int)TD[i].X % 360].X);
-				sw.WriteLine(" 21");
-				sw.WriteLine(CamCenterline[(int)TD[i].X % 360].Y);
-			}
-
-			sw.WriteLine("  0");
-			sw.WriteLine("ENDSEC");
-			sw.WriteLine("  0");
-			sw.WriteLine("EOF");
-			sw.Close();
 		}
 
 		/// <summary>
-		/// Returns false only for Cancel. Choosing Yes saves through the Save menu, which may show
-		/// a Save As dialog.
+		/// Returns false for Cancel, and for Yes when the design is still unsaved after the Save
+		/// menu, which may show a Save As dialog.
 		/// </summary>
 		private bool CheckChange()
 		{
@@ -2823,6 +2864,8 @@ namespace Lincam
 						break;
 					case DialogResult.Yes:
                         menuItemFileSave.PerformClick();
+						// A cancelled Save As or a failed save leaves the design unsaved.
+						if (IsChange) return false;
 						break;
 					case DialogResult.Cancel:
 						return false;
@@ -2860,8 +2903,10 @@ namespace Lincam
 			}
 
 			// With a computed cam, row 0 is saved, matching the pose the cam was built from.
-			if (IsCam) SaveData(PathLC, 0);
-			else SaveData(PathLC, IndexMotion);
+			bool Saved;
+			if (IsCam) Saved = SaveData(PathLC, 0);
+			else Saved = SaveData(PathLC, IndexMotion);
+			if (!Saved) return;
 			
 			IsChange = false;
 			Text = NameLC  + " - Lincam";
@@ -2877,8 +2922,10 @@ namespace Lincam
 				PathLC = saveFileDialog1.FileName;
 				NameLC = System.IO.Path.GetFileName(PathLC);
 
-				if (IsCam) SaveData(PathLC, 0);
-				else SaveData(PathLC, IndexMotion);
+				bool Saved;
+				if (IsCam) Saved = SaveData(PathLC, 0);
+				else Saved = SaveData(PathLC, IndexMotion);
+				if (!Saved) return;
 
 				IsChange = false;
 				Text = NameLC  + " - Lincam";

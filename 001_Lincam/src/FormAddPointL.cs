@@ -216,6 +216,7 @@ namespace Lincam
 					CenterY = Fg.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fg.Dispose();
 				break;
 
 			case System.Windows.Forms.MouseButtons.Right:
@@ -225,6 +226,7 @@ namespace Lincam
 					CenterY = Fgxy.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fgxy.Dispose();
 				break;
 			}
 		}

@@ -324,6 +324,7 @@ namespace Lincam
 					PointY = Fg.Y;
 					DrawTextXY(buttonPoint, PointX, PointY);
 				}
+				Fg.Dispose();
 				break;
 
 			case System.Windows.Forms.MouseButtons.Right:
@@ -334,6 +335,7 @@ namespace Lincam
 					PointY = Fgxy.Y;
 					DrawTextXY(buttonPoint, PointX, PointY);
 				}
+				Fgxy.Dispose();
 				break;
 			}
 		}
@@ -349,6 +351,7 @@ namespace Lincam
 					CenterY = Fg.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fg.Dispose();
 				break;
 
 			case System.Windows.Forms.MouseButtons.Right:
@@ -359,6 +362,7 @@ namespace Lincam
 					CenterY = Fgxy.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fgxy.Dispose();
 				break;
 			}
 		}
@@ -408,8 +412,8 @@ namespace Lincam
 
 		public double Angle{
 			set{
-				// The value is written to the box as it stands, with no conversion.
-				textBoxAngle.Text = value.ToString();
+				// The value is in radians, as get returns it, and is shown in degrees.
+				textBoxAngle.Text = (value * 180.0 / Math.PI).ToString();
 			}
 			get{
 				double d = 0;

@@ -448,6 +448,7 @@ namespace Lincam
                 // then reads X and Y.
                 this.DialogResult = DialogResult.OK;
             }
+            f.Dispose();
         }
 
         private void buttonRectangular_Click(object sender, System.EventArgs e)
@@ -545,6 +546,7 @@ namespace Lincam
 
                         DrawTextXY(buttonPolorCenter, PolorCenterX, PolorCenterY);
                     }
+                    f1.Dispose();
                     break;
                 case MouseButtons.Right:
                     FormGetPointXY f2 = new FormGetPointXY(Mech, IndexMotion, AI);
@@ -555,6 +557,7 @@ namespace Lincam
 
                         DrawTextXY(buttonPolorCenter, PolorCenterX, PolorCenterY);
                     }
+                    f2.Dispose();
                     break;
             }
         }
@@ -572,6 +575,7 @@ namespace Lincam
 
                         DrawTextXY(buttonCCCenter1, CCCenter1X, CCCenter1Y);
                     }
+                    f1.Dispose();
                     break;
                 case MouseButtons.Right:
                     FormGetPointXY f2 = new FormGetPointXY(Mech, IndexMotion, AI);
@@ -582,6 +586,7 @@ namespace Lincam
 
                         DrawTextXY(buttonCCCenter1, CCCenter1X, CCCenter1Y);
                     }
+                    f2.Dispose();
                     break;
             }
         }
@@ -599,6 +604,7 @@ namespace Lincam
 
                         DrawTextXY(buttonCCCenter2, CCCenter2X, CCCenter2Y);
                     }
+                    f1.Dispose();
                     break;
                 case MouseButtons.Right:
                     FormGetPointXY f2 = new FormGetPointXY(Mech, IndexMotion, AI);
@@ -609,6 +615,7 @@ namespace Lincam
 
                         DrawTextXY(buttonCCCenter2, CCCenter2X, CCCenter2Y);
                     }
+                    f2.Dispose();
                     break;
             }
         }

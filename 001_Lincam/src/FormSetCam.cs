@@ -223,6 +223,7 @@ namespace Lincam
 					CenterY = Fg.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fg.Dispose();
 				break;
 
 			case System.Windows.Forms.MouseButtons.Right:
@@ -232,6 +233,7 @@ namespace Lincam
 					CenterY = Fgxy.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
 				}
+				Fgxy.Dispose();
 				break;
 			}
 		}
@@ -246,6 +248,7 @@ namespace Lincam
 			if(Fgi.ShowDialog()==System.Windows.Forms.DialogResult.OK){
 				IndexFollower = Fgi.Index;
 			}
+			Fgi.Dispose();
 		}
 
 		public double Diameter{

@@ -433,6 +433,7 @@ namespace Lincam
 						// ボタンに表示
 						DrawTextXY(this.buttonDirection, this.DirectionX, this.DirectionY);
 					}
+					FormGetPoint1.Dispose();
 				}
 					break;
 
@@ -451,6 +452,7 @@ namespace Lincam
 						// ボタンに表示
 						DrawTextXY(this.buttonDirection, this.DirectionX, this.DirectionY);
 					}
+					FormGetPointXY1.Dispose();
 				}
 					break;
 			}
@@ -476,6 +478,7 @@ namespace Lincam
 						// ボタンに表示
 						DrawTextXY(this.buttonCenter, this.CenterX, this.CenterY);
 					}
+					FormGetPoint1.Dispose();
 				}
 					break;
 
@@ -494,6 +497,7 @@ namespace Lincam
 						// ボタンに表示
 						DrawTextXY(this.buttonCenter, this.CenterX, this.CenterY);
 					}
+					FormGetPointXY1.Dispose();
 				}
 					break;
 			}
@@ -512,6 +516,7 @@ namespace Lincam
 				// 値をもらう
 				this.IndexOM = FormGetPointIndex1.Index;
 			}
+			FormGetPointIndex1.Dispose();
 		}
 
 		// タイミング線図ファイルを探すボタンが押されたとき
