@@ -42,6 +42,15 @@ public class TimingDiagramDesignerTests
 		Assert.Equal(1, Ui.Get<int>(f, "TypeEdit"));
 		Assert.Equal("start.td - Timing Diagram Designer", f.Text);
 		f.Dispose();
+
+		// A file that cannot be read is reported, and the new diagram stays.
+		string missing = Path.Combine(Path.GetTempPath(), "missing.td");
+		File.Delete(missing);
+		List<string> texts = new List<string>();
+		Ui.Answer(() => f = Open(missing), Ui.Message(texts, DialogResult.OK));
+		Assert.Equal(new[] { "開けません。" }, texts);
+		Assert.Equal("Untitled - Timing Diagram Designer", f.Text);
+		f.Dispose();
 	}
 
 	[Fact]
@@ -65,6 +74,15 @@ public class TimingDiagramDesignerTests
 		Assert.Equal(0, (double)Ui.Get(Td(f, 4), "Y"));
 		Assert.Equal(1, Ui.Get<int>(f, "TypeEdit"));
 		Assert.True(Ui.Get<bool>(f, "IsChange"));
+		f.Dispose();
+
+		// A click pushed past 354 by the one-degree spacing closes the diagram too.
+		f = Open();
+		ClickAt(f, MouseButtons.Left, 353.5, 50);
+		ClickAt(f, MouseButtons.Left, 100, 0);
+		Assert.Equal(3, Ui.Get<int>(f, "NumberTD"));
+		Assert.Equal(360, (double)Ui.Get(Td(f, 2), "X"));
+		Assert.Equal(1, Ui.Get<int>(f, "TypeEdit"));
 		f.Dispose();
 	}
 
@@ -165,11 +183,19 @@ public class TimingDiagramDesignerTests
 		Ui.Set(f, "IsChange", true);
 		Ui.Answer(() => Ui.Click(f, "menuItemExit_Click"), Ui.Message(texts, DialogResult.Cancel));
 		Assert.False(f.IsDisposed);
+		// Yes, then a save that fails or a cancelled Save As, keeps the diagram open and changed.
+		Ui.Set(f, "PathTD", Path.GetTempPath());
+		Ui.Answer(() => Ui.Click(f, "menuItemExit_Click"), Ui.Message(texts, DialogResult.Yes), Ui.Message(texts, DialogResult.OK));
+		Ui.Set(f, "PathTD", "");
+		Ui.Answer(() => Ui.Click(f, "menuItemExit_Click"), Ui.Message(texts, DialogResult.Yes), Ui.Press(DialogResult.Cancel));
+		Assert.False(f.IsDisposed);
+		Assert.True(Ui.Get<bool>(f, "IsChange"));
 		Ui.Answer(() => Ui.Click(f, "menuItemFileNew_Click"), Ui.Message(texts, DialogResult.No));
 		Assert.Equal(1, Ui.Get<int>(f, "NumberTD"));
 		Assert.Equal("Untitled - Timing Diagram Designer", f.Text);
 		Ui.Answer(() => Ui.Click(f, "menuItemFileSaveAs_Click"), Ui.Message(texts, DialogResult.OK));
-		Assert.Equal(new[] { "file.td は更新されています。保存しますか？", "file.td は更新されています。保存しますか？", "作図中のため保存できません。" }, texts);
+		string asked = "file.td は更新されています。保存しますか？";
+		Assert.Equal(new[] { asked, asked, "保存できません。", asked, asked, "作図中のため保存できません。" }, texts);
 		f.Dispose();
 	}
 
@@ -184,6 +210,18 @@ public class TimingDiagramDesignerTests
 		Assert.Equal(new[] { "開けません。" }, texts);
 		Assert.Equal(0, Ui.Get<int>(f, "TypeEdit"));
 		Assert.Equal("Untitled - Timing Diagram Designer", f.Text);
+
+		// An open diagram stays when a file longer than TD holds, or one with a curve missing from
+		// CamProperty.csv, is opened over it.
+		Ui.Call(f, "FileOpen", WriteTd("good.td"));
+		string big = Path.Combine(Path.GetTempPath(), "big.td");
+		File.WriteAllLines(big, new[] { "800" }.Concat(Enumerable.Range(0, 800).Select(i => "None," + i * 0.4 + ",0")).Concat(new[] { "1" }));
+		Ui.Answer(() => Ui.Call(f, "FileOpen", big), Ui.Message(texts, DialogResult.OK));
+		Ui.Answer(() => Ui.Call(f, "FileOpen", WriteTd("unknown.td", "XX")), Ui.Message(texts, DialogResult.OK));
+		Assert.Equal(new[] { "開けません。", "開けません。", "開けません。" }, texts);
+		Assert.Equal(5, Ui.Get<int>(f, "NumberTD"));
+		Assert.Equal(100, (double)Ui.Get(Td(f, 1), "Y"));
+		Assert.Equal("good.td - Timing Diagram Designer", f.Text);
 		f.Dispose();
 	}
 

@@ -663,6 +663,8 @@ namespace TimingDiagramDesigner
 
 			g.DrawString(Math.Round(RangeY, 2).ToString(), font, solid, 10, ToY(RangeY));
 			g.DrawString(Math.Round(-RangeY, 2).ToString(), font, solid, 10, ToY(-RangeY));
+
+			g.Dispose();
 		}
 
 		/// <summary>
@@ -1160,8 +1162,8 @@ namespace TimingDiagramDesigner
 					temp4 = (TD[i].Y - TD[i-1].Y);
 					temp2 = CycleTime/360 * (TD[i].X - TD[i-1].X);
 					temp3 = temp4/temp2/1000;
-					// A curve name missing from CamProperty.csv makes GetIndex return -1 and this
-					// indexing throws.
+					// OpenData refuses curve names missing from CamProperty.csv, for which GetIndex
+					// would return -1 here.
 					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].VM;
 					if(temp1 > MaxV)MaxV = temp1;
 					if(temp1 < MinV)MinV = temp1;
@@ -1226,9 +1228,10 @@ namespace TimingDiagramDesigner
 			string Temp;
 			Encoding Code = Encoding.Default;
 
+			StreamReader srd = null;
 			try{
 				i = 0;
-				StreamReader srd = new StreamReader(Application.StartupPath + "\\" + FILE_CAM_PARAMETER, Code);
+				srd = new StreamReader(Application.StartupPath + "\\" + FILE_CAM_PARAMETER, Code);
 
 				// CamProperty.csv を読み込む
 				while( (Temp = srd.ReadLine()) != null ){
@@ -1257,7 +1260,6 @@ namespace TimingDiagramDesigner
 				}
 				
 				NumberCam = i;
-				srd.Close();
 				
 			}catch (Exception){
 				MessageBox.Show(FILE_CAM_PARAMETER + " が開けません。", "Error", MessageBoxButtons.OK, 
@@ -1266,6 +1268,8 @@ namespace TimingDiagramDesigner
 				// instead of continuing.
 				this.Close();
 				return;
+			}finally{
+				if(srd != null)srd.Close();
 			}
 
 			InitializeNew();
@@ -1282,6 +1286,7 @@ namespace TimingDiagramDesigner
 			if(pictureBoxMain.Height <= 0) return;
 
 			CalcField(RangeY);
+			if(bmp != null)bmp.Dispose();
 			bmp = new Bitmap(pictureBoxMain.Width, pictureBoxMain.Height);
 			switch (TypeEdit)
 			{
@@ -1334,11 +1339,12 @@ namespace TimingDiagramDesigner
 				case 0:
 					if(e.Button == System.Windows.Forms.MouseButtons.Left)
 					{
-						// A click within six degrees of the end closes the cycle: the last point
-						// is forced to (360, 0) so the diagram returns to its start height.
+						// A click within six degrees of the end, or one pushed there by the
+						// one-degree spacing, closes the cycle: the last point is forced to
+						// (360, 0) so the diagram returns to its start height.
+						if(X < TD[NumberTD-1].X + 1)X = TD[NumberTD-1].X + 1;
 						if(X < 354)
 						{
-							if(X < TD[NumberTD-1].X + 1)X = TD[NumberTD-1].X + 1;
 							if(SectionCam == true)
 							{
 								TD[NumberTD].X = X;
@@ -1711,7 +1717,7 @@ namespace TimingDiagramDesigner
 			if(saveFileDialog1.ShowDialog() == DialogResult.OK){
 				PathTD = saveFileDialog1.FileName;
 				NameTD = Path.GetFileName(PathTD);
-				SaveData(PathTD);
+				if(SaveData(PathTD) == false)return;
 				IsChange = false;
 				this.Text = NameTD + " - Timing Diagram Designer";
 			}
@@ -1724,7 +1730,7 @@ namespace TimingDiagramDesigner
 				menuItemFileSaveAs.PerformClick();
 				return;
 			}
-			SaveData(PathTD);
+			if(SaveData(PathTD) == false)return;
 			IsChange = false;
 			this.Text = NameTD + " - Timing Diagram Designer";
 		}
@@ -1753,8 +1759,9 @@ namespace TimingDiagramDesigner
 						break;
 					case DialogResult.Yes:
 						// Choosing Yes on an untitled diagram opens Save As; cancelling that
-						// dialog still lets the close or replacement continue.
+						// dialog, or a failed save, stops the close or replacement.
 						menuItemFileSave.PerformClick();
+						if(IsChange)return false;
 						break;
 					case DialogResult.Cancel:
 						return false;
@@ -1763,24 +1770,31 @@ namespace TimingDiagramDesigner
 			return true;
 		}
 
-		private void SaveData(string SavePath)
+		private bool SaveData(string SavePath)
 		{
 			int i;
 			Encoding Code = Encoding.Default;
 
 			// File format: the point count, one "curve,X,Y" line per point, then the cycle time,
 			// all in the system's default encoding and culture.
-			StreamWriter srd = new StreamWriter(SavePath, false, Code);
+			try{
+				using(StreamWriter srd = new StreamWriter(SavePath, false, Code))
+				{
+					// 保存
+					srd.WriteLine(NumberTD.ToString());
 
-			// 保存
-			srd.WriteLine(NumberTD.ToString());
-
-			for(i=0; i<NumberTD; i++)
-			{
-				srd.WriteLine(TD[i].Curve + "," + TD[i].X.ToString() + "," + TD[i].Y.ToString());
+					for(i=0; i<NumberTD; i++)
+					{
+						srd.WriteLine(TD[i].Curve + "," + TD[i].X.ToString() + "," + TD[i].Y.ToString());
+					}
+					srd.WriteLine(CycleTime.ToString());
+				}
+			}catch(Exception){
+				MessageBox.Show("保存できません。", "Error", MessageBoxButtons.OK, 
+					MessageBoxIcon.Error);
+				return false;
 			}
-			srd.WriteLine(CycleTime.ToString());
-			srd.Close();
+			return true;
 		}
 		
 		private void FileOpen(string FileName)
@@ -1807,16 +1821,21 @@ namespace TimingDiagramDesigner
 			string Temp;
 			Encoding Code = Encoding.Default;
 
-			StreamReader srd = new StreamReader(OpenPath, Code);
+			StreamReader srd = null;
+			int NumberTDOld = NumberTD;
+			DTD[] TDOld = (DTD[])TD.Clone();
 
 			try{
-				// A count above MAX_TD throws on TD and is reported as an unreadable file, but the
-				// points read so far stay in TD.
+				srd = new StreamReader(OpenPath, Code);
+				// A count above MAX_TD throws on TD and is reported as an unreadable file; the
+				// diagram shown before is then put back.
 				NumberTD = int.Parse(srd.ReadLine());
 				for(i=0; i<NumberTD; i++)
 				{
 					Temp = srd.ReadLine();
 					TD[i].Curve = Temp.Substring(0, Temp.IndexOf(","));
+					// A curve missing from CamProperty.csv cannot be evaluated.
+					if((TD[i].Curve != "None")&&(GetIndex(TD[i].Curve) < 0))throw new FormatException();
 					Temp = Temp.Substring(Temp.IndexOf(",") + 1);
 					TD[i].X = Double.Parse(Temp.Substring(0, Temp.IndexOf(",")));
 					Temp = Temp.Substring(Temp.IndexOf(",") + 1);
@@ -1824,11 +1843,13 @@ namespace TimingDiagramDesigner
 				}
 				CycleTime = Double.Parse(srd.ReadLine());
 			}catch(Exception){
+				NumberTD = NumberTDOld;
+				TD = TDOld;
 				MessageBox.Show("開けません。", "Error", MessageBoxButtons.OK, 
 					MessageBoxIcon.Error);
 				return false;
 			}finally{
-				srd.Close();
+				if(srd != null)srd.Close();
 			}
 			return true;
 		}
