@@ -2903,10 +2903,7 @@ namespace Lincam
 			}
 
 			// With a computed cam, row 0 is saved, matching the pose the cam was built from.
-			bool Saved;
-			if (IsCam) Saved = SaveData(PathLC, 0);
-			else Saved = SaveData(PathLC, IndexMotion);
-			if (!Saved) return;
+			if (!SaveData(PathLC, IsCam ? 0 : IndexMotion)) return;
 			
 			IsChange = false;
 			Text = NameLC  + " - Lincam";
@@ -2922,10 +2919,7 @@ namespace Lincam
 				PathLC = saveFileDialog1.FileName;
 				NameLC = System.IO.Path.GetFileName(PathLC);
 
-				bool Saved;
-				if (IsCam) Saved = SaveData(PathLC, 0);
-				else Saved = SaveData(PathLC, IndexMotion);
-				if (!Saved) return;
+				if (!SaveData(PathLC, IsCam ? 0 : IndexMotion)) return;
 
 				IsChange = false;
 				Text = NameLC  + " - Lincam";
