@@ -959,7 +959,7 @@ namespace Lincam
 		private void DrawCam(int Index, double Angle)
 		{
 			int i;
-			double blue;
+			double red;
 			PointF[] pt = new PointF[360];
 
 			Graphics	g = Graphics.FromImage(Form1.bmp);
@@ -1017,14 +1017,14 @@ namespace Lincam
 						// Maps the pressure angle relative to the maximum onto a red/blue mix: 0
 						// gives 0.5, the maximum gives 1 (fully red), and negative values are
 						// clamped at 0 (fully blue).
-						blue = PressureAngle[Index] / MaxPressureAngle * 0.5 + 0.5;
-						if (blue < 0) blue = 0;
+						red = PressureAngle[Index] / MaxPressureAngle * 0.5 + 0.5;
+						if (red < 0) red = 0;
 					}
 					else
 					{
-						blue = 0.5;
+						red = 0.5;
 					}
-					Brush brushNormal = new SolidBrush(Color.FromArgb((int)(255.0 * blue), 0, (int)(255.0 * (1 - blue))));
+					Brush brushNormal = new SolidBrush(Color.FromArgb((int)(255.0 * red), 0, (int)(255.0 * (1 - red))));
 					g.FillPie(brushNormal, TI.ToX(Mech.Point[Index, IndexFollower].X) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), TI.ToY(Mech.Point[Index, IndexFollower].Y) - (float)(Math.Abs(FollowerDiameter) * 0.5 * TI.FieldScale), (float)Math.Abs(FollowerDiameter) * TI.FieldScale, (float)Math.Abs(FollowerDiameter) * TI.FieldScale, 0, 360);
 					brushNormal.Dispose();
 				}
@@ -2196,7 +2196,7 @@ namespace Lincam
 		private void menuItemCalcRadiusOfCurvature_Click(object sender, System.EventArgs e)
 		{
 			int i;
-			double blue, red, Min1 = double.NaN, MIn2 = double.NaN, cs, sn;
+			double Radius, Min1 = double.NaN, Min2 = double.NaN, Slope1, Slope2;
 			string Min1S = "NaN", Min2S = "NaN";
 			bool IsMin1 = false, IsMin2 = false;
 
@@ -2204,34 +2204,34 @@ namespace Lincam
 			{
 				for (i = 0; i < 360; i++)
 				{
-					blue = RadiusOfCurvature(CamOutline[i].X, CamOutline[i].Y, CamOutline[(i + 1) % 360].X, CamOutline[(i + 1) % 360].Y, CamOutline[(i + 2) % 360].X, CamOutline[(i + 2) % 360].Y);
+					Radius = RadiusOfCurvature(CamOutline[i].X, CamOutline[i].Y, CamOutline[(i + 1) % 360].X, CamOutline[(i + 1) % 360].Y, CamOutline[(i + 2) % 360].X, CamOutline[(i + 2) % 360].Y);
 					// Slopes are compared only when both chords run the same way in X. Otherwise a
 					// fixed pair is chosen by whether |X| grows.
 					if ((CamOutline[(i + 1) % 360].X - CamOutline[i].X) * (CamOutline[(i + 2) % 360].X - CamOutline[(i + 1) % 360].X) > 0)
 					{
-						cs = (CamOutline[(i + 1) % 360].Y - CamOutline[i].Y) / (CamOutline[(i + 1) % 360].X - CamOutline[i].X) * Lambda;
-						sn = (CamOutline[(i + 2) % 360].Y - CamOutline[(i + 1) % 360].Y) / (CamOutline[(i + 2) % 360].X - CamOutline[(i + 1) % 360].X) * Lambda;
+						Slope1 = (CamOutline[(i + 1) % 360].Y - CamOutline[i].Y) / (CamOutline[(i + 1) % 360].X - CamOutline[i].X) * Lambda;
+						Slope2 = (CamOutline[(i + 2) % 360].Y - CamOutline[(i + 1) % 360].Y) / (CamOutline[(i + 2) % 360].X - CamOutline[(i + 1) % 360].X) * Lambda;
 					}
 					else if ((Math.Abs(CamOutline[(i + 1) % 360].X) - Math.Abs(CamOutline[i].X)) > 0)
 					{
-						sn = 0;
-						cs = 1;
+						Slope2 = 0;
+						Slope1 = 1;
 					}
 					else
 					{
-						sn = 1;
-						cs = 0;
+						Slope2 = 1;
+						Slope1 = 0;
 					}
 
-					if (sn < cs)
+					if (Slope2 < Slope1)
 					{
 						if (IsMin1)
 						{
-							if (blue < Min1) Min1 = blue;
+							if (Radius < Min1) Min1 = Radius;
 						}
 						else
 						{
-							Min1 = blue;
+							Min1 = Radius;
 							IsMin1 = true;
 						}
 					}
@@ -2239,11 +2239,11 @@ namespace Lincam
 					{
 						if (IsMin2)
 						{
-							if (blue < MIn2) MIn2 = blue;
+							if (Radius < Min2) Min2 = Radius;
 						}
 						else
 						{
-							MIn2 = blue;
+							Min2 = Radius;
 							IsMin2 = true;
 						}
 					}
@@ -2255,7 +2255,7 @@ namespace Lincam
 				}
 				if (IsMin2)
 				{
-					Min2S = Math.Round(MIn2, 2).ToString();
+					Min2S = Math.Round(Min2, 2).ToString();
 				}
 
                 MessageBox.Show("凸部最小曲率半径 : " + Min1S + "\n凹部最小曲率半径 : " + Min2S, "最小曲率半径", MessageBoxButtons.OK, MessageBoxIcon.Information);
