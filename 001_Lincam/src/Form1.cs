@@ -1568,7 +1568,7 @@ namespace Lincam
 		private void CalcCam()
 		{
 			int i;
-			double cX, cY, theta, L, OX1, OY1, OX2, OY2, ABX1, ABY1, 
+			double cX, cY, theta, L, OX1, OY1, ABX1, ABY1, 
 				ABX2, ABY2, HX1 = 0, HY1 = 0, HX2 = 0, HY2 = 0;
 
 			for (i = 0; i < 360; i++)
@@ -1590,14 +1590,14 @@ namespace Lincam
 			// the division gives NaN or infinity.
 			L = Mech.DistancePP(CamCenterline[359].X, CamCenterline[359].Y, CamCenterline[0].X, CamCenterline[0].Y);
 			// The offset is the segment's unit normal scaled by half the diameter; Lambda's sign
-			// picks the side. For a segment (0,0) to (10,0) with diameter 20 and Lambda 1, OY1 is
-			// 0 and OX1 is -10, so both ends shift by (0, -10).
-			OY1 = (CamCenterline[0].Y - CamCenterline[359].Y) * FollowerDiameter * 0.5 / L * Lambda;
-			OX1 = (CamCenterline[0].X - CamCenterline[359].X) * FollowerDiameter * 0.5 / L * (-Lambda);
-			ABX1 = CamCenterline[359].X + OY1;
-			ABY1 = CamCenterline[359].Y + OX1;
-			ABX2 = CamCenterline[0].X + OY1;
-			ABY2 = CamCenterline[0].Y + OX1;
+			// picks the side. For a segment (0,0) to (10,0) with diameter 20 and Lambda 1, OX1 is
+			// 0 and OY1 is -10, so both ends shift by (0, -10).
+			OX1 = (CamCenterline[0].Y - CamCenterline[359].Y) * FollowerDiameter * 0.5 / L * Lambda;
+			OY1 = (CamCenterline[0].X - CamCenterline[359].X) * FollowerDiameter * 0.5 / L * (-Lambda);
+			ABX1 = CamCenterline[359].X + OX1;
+			ABY1 = CamCenterline[359].Y + OY1;
+			ABX2 = CamCenterline[0].X + OX1;
+			ABY2 = CamCenterline[0].Y + OY1;
 
 			// Each outline point is where the offset of segment i-1 crosses the offset of segment
 			// i, which gives a corner between two shifted chords instead of a gap or an overlap.
@@ -1609,12 +1609,12 @@ namespace Lincam
 				HY2 = ABY2;
 
 				L = Mech.DistancePP(CamCenterline[i].X, CamCenterline[i].Y, CamCenterline[(i + 1) % 360].X, CamCenterline[(i + 1) % 360].Y);
-				OY1 = (CamCenterline[(i + 1) % 360].Y - CamCenterline[i].Y) * FollowerDiameter * 0.5 / L * Lambda;
-				OX1 = (CamCenterline[(i + 1) % 360].X - CamCenterline[i].X) * FollowerDiameter * 0.5 / L * (-Lambda);
-				ABX1 = CamCenterline[i].X + OY1;
-				ABY1 = CamCenterline[i].Y + OX1;
-				ABX2 = CamCenterline[(i + 1) % 360].X + OY1;
-				ABY2 = CamCenterline[(i + 1) % 360].Y + OX1;
+				OX1 = (CamCenterline[(i + 1) % 360].Y - CamCenterline[i].Y) * FollowerDiameter * 0.5 / L * Lambda;
+				OY1 = (CamCenterline[(i + 1) % 360].X - CamCenterline[i].X) * FollowerDiameter * 0.5 / L * (-Lambda);
+				ABX1 = CamCenterline[i].X + OX1;
+				ABY1 = CamCenterline[i].Y + OY1;
+				ABX2 = CamCenterline[(i + 1) % 360].X + OX1;
+				ABY2 = CamCenterline[(i + 1) % 360].Y + OY1;
 
 				// CamOutline reads ReXY[0] whether or not the intersection succeeded; IndexError
 				// is not reset or checked here.
@@ -3098,8 +3098,6 @@ namespace Lincam
 
 			double P21 = P13;
 			double P22 = P14;
-			double P23 = P13;
-			double P24 = P14;
 
 			double P31 = -P11;
 			double P32 = -P12;
@@ -3108,12 +3106,10 @@ namespace Lincam
 			double R2 = P12 * (BY + CY) * 0.5 - P14 * (BX + CX) * 0.5;
 
 			double Determ = P21 * P32 - P22 * P31;
-			double RY = (P31 * R2 - P32 * R1) / Determ;
-			double RX = (P22 * R1 - P21 * R2) / Determ;
+			double RX = (P31 * R2 - P32 * R1) / Determ;
+			double RY = (P22 * R1 - P21 * R2) / Determ;
 
-			// RY and RX hold the centre's X and Y respectively, hence the crossed pairing with AX
-			// and AY.
-			return (Math.Sqrt((AX - RY) * (AX - RY) + (AY - RX) * (AY - RX)));
+			return (Math.Sqrt((AX - RX) * (AX - RX) + (AY - RY) * (AY - RY)));
 		}
 
 		/// <summary>
