@@ -1103,7 +1103,7 @@ namespace Lincam
 		/// </summary>
 		private DXY ControlOMPoint(double X, double Y)
 		{
-			double thetaAB, aveX, aveY, ABX, ABY, PX, PY, cs = 0, sn = 0, PL;
+			double DistanceAP, AX, AY, ABX, ABY, PX, PY, cs = 0, sn = 0, PL;
 			DXY re;
 
 			re.X = 0; re.Y = 0;
@@ -1117,17 +1117,17 @@ namespace Lincam
 
 				// 直進運動
 				case 1:
-					aveX = Mech.Point[IndexMotion, IndexOM].X;
-					aveY = Mech.Point[IndexMotion, IndexOM].Y;
+					AX = Mech.Point[IndexMotion, IndexOM].X;
+					AY = Mech.Point[IndexMotion, IndexOM].Y;
 					ABX = OMDirectionX;
 					ABY = OMDirectionY;
 					PX = X;
 					PY = Y;
 
-					if (Math.Abs(aveX - ABX) > 1e-10)
+					if (Math.Abs(AX - ABX) > 1e-10)
 					{
-						cs = Math.Cos(Mech.PIAtan(ABY - aveY, ABX - aveX));
-						sn = Math.Sin(Mech.PIAtan(ABY - aveY, ABX - aveX));
+						cs = Math.Cos(Mech.PIAtan(ABY - AY, ABX - AX));
+						sn = Math.Sin(Mech.PIAtan(ABY - AY, ABX - AX));
 					}
 					else
 					{
@@ -1138,24 +1138,23 @@ namespace Lincam
 					// PL is the signed length of the projection onto the unit direction (cs, sn).
 					// For example, with the joint at (0,0), direction (1,1) and P = (2,0), PL is
 					// about 1.414 and the result is (1,1).
-					PL = (PY - aveY) * sn + (PX - aveX) * cs;
+					PL = (PY - AY) * sn + (PX - AX) * cs;
 
-					re.X = aveX + PL * cs;
-					re.Y = aveY + PL * sn;
+					re.X = AX + PL * cs;
+					re.Y = AY + PL * sn;
 					break;
 
 				// 回転運動
 				case 2:
-					aveX = OMCenterX;
-					aveY = OMCenterY;
+					AX = OMCenterX;
+					AY = OMCenterY;
 					PX = X;
 					PY = Y;
 
-					// thetaAB is a distance here, not an angle. When P is exactly at the centre it
-					// is zero and the result is NaN.
-					thetaAB = Mech.DistancePP(aveX, aveY, PX, PY);
-					re.X = aveX + (PX - aveX) * OMDistance / thetaAB;
-					re.Y = aveY + (PY - aveY) * OMDistance / thetaAB;
+					// When P is exactly at the centre DistanceAP is zero and the result is NaN.
+					DistanceAP = Mech.DistancePP(AX, AY, PX, PY);
+					re.X = AX + (PX - AX) * OMDistance / DistanceAP;
+					re.Y = AY + (PY - AY) * OMDistance / DistanceAP;
 					break;
 			}
 
@@ -1275,29 +1274,29 @@ namespace Lincam
 		/// </summary>
 		private void CalcOMImage(int Index)
 		{
-			double aveX, aveY, ABX, ABY, XMax, XMin;
+			double AX, AY, ABX, ABY, XMax, XMin;
 
-			aveX = Mech.Point[IndexMotion, IndexOM].X;
-			aveY = Mech.Point[IndexMotion, IndexOM].Y;
+			AX = Mech.Point[IndexMotion, IndexOM].X;
+			AY = Mech.Point[IndexMotion, IndexOM].Y;
 			ABX = OMDirectionX;
 			ABY = OMDirectionY;
 			XMax = TI.XTo(pictureBoxMain.Width);
 			XMin = TI.XTo(0);
 
-			if (Math.Abs(OMDirectionX - aveX) > 1e-10)
+			if (Math.Abs(OMDirectionX - AX) > 1e-10)
 			{
 				OMImageP1X = pictureBoxMain.Width;
 				// The line passes through the joint and the direction point; this evaluates its Y
 				// at the left and right edges of the view.
-				OMImageP1Y = TI.ToY(aveY + (ABY - aveY) * (XMax - aveX) / (ABX - aveX));
+				OMImageP1Y = TI.ToY(AY + (ABY - AY) * (XMax - AX) / (ABX - AX));
 				OMImageP2X = 0;
-				OMImageP2Y = TI.ToY(aveY + (ABY - aveY) * (XMin - aveX) / (ABX - aveX));
+				OMImageP2Y = TI.ToY(AY + (ABY - AY) * (XMin - AX) / (ABX - AX));
 			}
 			else
 			{
-				OMImageP1X = TI.ToX(aveX);
+				OMImageP1X = TI.ToX(AX);
 				OMImageP1Y = 0;
-				OMImageP2X = TI.ToX(aveX);
+				OMImageP2X = TI.ToX(AX);
 				OMImageP2Y = pictureBoxMain.Height;
 			}
 
@@ -2309,7 +2308,7 @@ namespace Lincam
 		private void menuItemCalcMoveOMPoint_Click(object sender, System.EventArgs e)
 		{
 			int i, j;
-			double X = 0, Y = 0, Cs = 0, Sn = 0, Dst = 0, Alpha = 0, Beta, Gamma = 0;
+			double X = 0, Y = 0, StepX = 0, StepY = 0, Dst = 0, Alpha = 0, Beta, Gamma = 0;
 			DXY Re;
 			Re.X = 0;
 			Re.Y = 0;
@@ -2334,8 +2333,8 @@ namespace Lincam
 						X = Mech.Point[IndexMotion, IndexOM].X;
 						Y = Mech.Point[IndexMotion, IndexOM].Y;
 						// Each of the 100 steps moves 1/100 of the straight-line offset.
-						Cs = (fm.PointX - Mech.Point[IndexMotion, IndexOM].X) / 100;
-						Sn = (fm.PointY - Mech.Point[IndexMotion, IndexOM].Y) / 100;
+						StepX = (fm.PointX - Mech.Point[IndexMotion, IndexOM].X) / 100;
+						StepY = (fm.PointY - Mech.Point[IndexMotion, IndexOM].Y) / 100;
 						break;
 
 					case 2:
@@ -2366,8 +2365,8 @@ namespace Lincam
 					switch (fm.TypeMove)
 					{
 						case 1:
-							X += Cs;
-							Y += Sn;
+							X += StepX;
+							Y += StepY;
 
 							Re = ControlOMPoint(X, Y);
 							break;
