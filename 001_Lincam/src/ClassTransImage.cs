@@ -57,7 +57,7 @@ namespace Lincam
             {
                 FieldScale = Height / (float)(MaxY - MinY);
                 FieldDX = Pbx.Width / 2 - (float)(MaxX + MinX) / 2 * FieldScale;
-                FieldDY = (float)Margin + (float)MaxY * FieldScale;
+                FieldDY = Margin + (float)MaxY * FieldScale;
             }
         }
     }

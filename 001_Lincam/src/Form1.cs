@@ -932,15 +932,15 @@ namespace Lincam
 				{
 					if (Mech.PointProperty[i].FixConst)
 					{
-						g.FillPie(brushFix, TI.ToX(Mech.Point[Index, i].X) - (float)5.0, TI.ToY(Mech.Point[Index, i].Y) - (float)5.0, 10, 10, 0, 360);
+						g.FillPie(brushFix, TI.ToX(Mech.Point[Index, i].X) - 5, TI.ToY(Mech.Point[Index, i].Y) - 5, 10, 10, 0, 360);
 					}
 					else
 					{
-                        g.FillPie(brushPoint, TI.ToX(Mech.Point[Index, i].X) - (float)5.0, TI.ToY(Mech.Point[Index, i].Y) - (float)5.0, 10, 10, 0, 360);
+                        g.FillPie(brushPoint, TI.ToX(Mech.Point[Index, i].X) - 5, TI.ToY(Mech.Point[Index, i].Y) - 5, 10, 10, 0, 360);
 					}
                     // The output joint is repainted red after each joint, so it stays on top
                     // whatever its index.
-                    g.FillPie(brushOM, TI.ToX(Mech.Point[Index, IndexOM].X) - (float)5.0, TI.ToY(Mech.Point[Index, IndexOM].Y) - (float)5.0, 10, 10, 0, 360);
+                    g.FillPie(brushOM, TI.ToX(Mech.Point[Index, IndexOM].X) - 5, TI.ToY(Mech.Point[Index, IndexOM].Y) - 5, 10, 10, 0, 360);
 				}
 			}
 
@@ -1002,7 +1002,7 @@ namespace Lincam
 			// 原動節の回転中心の描画
 			if (menuItemViewCamCenter.Checked)
 			{
-				g.FillPie(brushCenter, TI.ToX(CamCenterX) - (float)5.0, TI.ToY(CamCenterY) - (float)5.0, 10, 10, 0, 360);
+				g.FillPie(brushCenter, TI.ToX(CamCenterX) - 5, TI.ToY(CamCenterY) - 5, 10, 10, 0, 360);
 			}
 
 			// 直動フォロアの描画
@@ -1573,7 +1573,7 @@ namespace Lincam
 			for (i = 0; i < 360; i++)
 			{
 				// 回転角の計算
-				theta = -(double)i * Math.PI / 180.0 * Lambda;
+				theta = -i * Math.PI / 180.0 * Lambda;
 
 				// 変位
 				cX = Mech.Point[i, IndexFollower].X - CamCenterX;
@@ -2431,8 +2431,6 @@ namespace Lincam
 			{
 				using (System.IO.StreamWriter sw = new System.IO.StreamWriter(SavePath, false, enc))
 				{
-
-
 					sw.WriteLine("Lincam files " + Application.ProductVersion);
 					sw.WriteLine(AI.MaxX);
 					sw.WriteLine(AI.MaxY);
@@ -2494,7 +2492,7 @@ namespace Lincam
 					sw.WriteLine(IndexFollower);
 					sw.WriteLine(CamCenterX);
 					sw.WriteLine(CamCenterY);
-                sw.WriteLine(IsCam);
+					sw.WriteLine(IsCam);
 				}
 			}
 			catch

@@ -27,7 +27,7 @@ namespace Lincam
 				next = (i + 1) % 360;
 
 				// 中心線の接線 (固定座標系)
-				theta = (double)i * Math.PI / 180.0 * Lambda;
+				theta = i * Math.PI / 180.0 * Lambda;
 				dX = CamCenterline[next].X - CamCenterline[prev].X;
 				dY = CamCenterline[next].Y - CamCenterline[prev].Y;
 				tX = dX * Math.Cos(theta) - dY * Math.Sin(theta);
