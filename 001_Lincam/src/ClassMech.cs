@@ -439,9 +439,8 @@ namespace Lincam
 				Console.WriteLine("Contradict " + Center);
 				if (CalcConvergence(IndexFrom, IndexTo, Center))
 				{
-					// Re-solves normally once CheckConvergence has been cleared. The return value
-					// is not used.
-					DistanceMin = CalcStruct(Center, IndexFrom, IndexTo, false);
+					// Re-solves normally once CheckConvergence has been cleared.
+					CalcStruct(Center, IndexFrom, IndexTo, false);
 					return 0;
 				}
 			}
