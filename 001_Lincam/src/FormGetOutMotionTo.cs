@@ -318,8 +318,8 @@ namespace Lincam
 			switch(e.Button){
 			case System.Windows.Forms.MouseButtons.Left:
 				FormGetPoint Fg = new FormGetPoint(Mech, IndexMotion, AI);
-				System.Windows.Forms.DialogResult var = Fg.ShowDialog();
-				if(var==System.Windows.Forms.DialogResult.OK){
+				System.Windows.Forms.DialogResult dr = Fg.ShowDialog();
+				if(dr==System.Windows.Forms.DialogResult.OK){
 					PointX = Fg.X;
 					PointY = Fg.Y;
 					DrawTextXY(buttonPoint, PointX, PointY);
@@ -329,8 +329,8 @@ namespace Lincam
 
 			case System.Windows.Forms.MouseButtons.Right:
 				FormGetPointXY Fgxy = new FormGetPointXY(Mech, IndexMotion, AI);
-				System.Windows.Forms.DialogResult VarXY = Fgxy.ShowDialog();
-				if(VarXY==System.Windows.Forms.DialogResult.OK){
+				System.Windows.Forms.DialogResult drXY = Fgxy.ShowDialog();
+				if(drXY==System.Windows.Forms.DialogResult.OK){
 					PointX = Fgxy.X;
 					PointY = Fgxy.Y;
 					DrawTextXY(buttonPoint, PointX, PointY);
@@ -345,8 +345,8 @@ namespace Lincam
 			switch(e.Button){
 			case System.Windows.Forms.MouseButtons.Left:
 				FormGetPoint Fg = new FormGetPoint(Mech, IndexMotion, AI);
-				System.Windows.Forms.DialogResult var = Fg.ShowDialog();
-				if(var==System.Windows.Forms.DialogResult.OK){
+				System.Windows.Forms.DialogResult dr = Fg.ShowDialog();
+				if(dr==System.Windows.Forms.DialogResult.OK){
 					CenterX = Fg.X;
 					CenterY = Fg.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
@@ -356,8 +356,8 @@ namespace Lincam
 
 			case System.Windows.Forms.MouseButtons.Right:
 				FormGetPointXY Fgxy = new FormGetPointXY(Mech, IndexMotion, AI);
-				System.Windows.Forms.DialogResult VarXY = Fgxy.ShowDialog();
-				if(VarXY==System.Windows.Forms.DialogResult.OK){
+				System.Windows.Forms.DialogResult drXY = Fgxy.ShowDialog();
+				if(drXY==System.Windows.Forms.DialogResult.OK){
 					CenterX = Fgxy.X;
 					CenterY = Fgxy.Y;
 					DrawTextXY(buttonCenter, CenterX, CenterY);
