@@ -1140,7 +1140,7 @@ namespace TimingDiagramDesigner
 		private void CalcCamProperty()
 		{
 			int i;
-			double temp1, temp2, temp3, temp4;
+			double Value, Time, Scale, Rise;
 			MaxS = 0;
 			MinS = 0;
 			MaxV = 0;
@@ -1156,38 +1156,38 @@ namespace TimingDiagramDesigner
 			{
 				if(TD[i].Curve != "None")
 				{
-					temp1 = TD[i].Y;
-					if(temp1 > MaxS)MaxS = temp1;
-					if(temp1 < MinS)MinS = temp1;
-					temp4 = (TD[i].Y - TD[i-1].Y);
-					temp2 = CycleTime/360 * (TD[i].X - TD[i-1].X);
-					temp3 = temp4/temp2/1000;
+					Value = TD[i].Y;
+					if(Value > MaxS)MaxS = Value;
+					if(Value < MinS)MinS = Value;
+					Rise = (TD[i].Y - TD[i-1].Y);
+					Time = CycleTime/360 * (TD[i].X - TD[i-1].X);
+					Scale = Rise/Time/1000;
 					// OpenData refuses curve names missing from CamProperty.csv, for which GetIndex
 					// would return -1 here.
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].VM;
-					if(temp1 > MaxV)MaxV = temp1;
-					if(temp1 < MinV)MinV = temp1;
-					temp3 = temp4/(temp2*temp2)/1000;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].AMM;
-					if(temp1 > MaxA)MaxA = temp1;
-					if(temp1 < MinA)MinA = temp1;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].APM;
-					if(temp1 > MaxA)MaxA = temp1;
-					if(temp1 < MinA)MinA = temp1;
-					temp3 = temp4/(temp2*temp2*temp2)/1000;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].JMM;
-					if(temp1 > MaxJ)MaxJ = temp1;
-					if(temp1 < MinJ)MinJ = temp1;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].JPM;
-					if(temp1 > MaxJ)MaxJ = temp1;
-					if(temp1 < MinJ)MinJ = temp1;
-					temp3 = temp4*temp4/(temp2*temp2*temp2)/1000/1000;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].QMM;
-					if(temp1 > MaxQ)MaxQ = temp1;
-					if(temp1 < MinQ)MinQ = temp1;
-					temp1 = temp3 * CamProperty[GetIndex(TD[i].Curve)].QPM;
-					if(temp1 > MaxQ)MaxQ = temp1;
-					if(temp1 < MinQ)MinQ = temp1;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].VM;
+					if(Value > MaxV)MaxV = Value;
+					if(Value < MinV)MinV = Value;
+					Scale = Rise/(Time*Time)/1000;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].AMM;
+					if(Value > MaxA)MaxA = Value;
+					if(Value < MinA)MinA = Value;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].APM;
+					if(Value > MaxA)MaxA = Value;
+					if(Value < MinA)MinA = Value;
+					Scale = Rise/(Time*Time*Time)/1000;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].JMM;
+					if(Value > MaxJ)MaxJ = Value;
+					if(Value < MinJ)MinJ = Value;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].JPM;
+					if(Value > MaxJ)MaxJ = Value;
+					if(Value < MinJ)MinJ = Value;
+					Scale = Rise*Rise/(Time*Time*Time)/1000/1000;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].QMM;
+					if(Value > MaxQ)MaxQ = Value;
+					if(Value < MinQ)MinQ = Value;
+					Value = Scale * CamProperty[GetIndex(TD[i].Curve)].QPM;
+					if(Value > MaxQ)MaxQ = Value;
+					if(Value < MinQ)MinQ = Value;
 				}
 			}
 		}
